@@ -35,12 +35,24 @@ namespace CalendarToolbox.ViewModels
 
         async void LoadCalendar(string id) => Calendar = await DataStore.GetAsync(id);
 
+        /// <summary>
+        /// Renames the calendar to the name asked for; a blank name saves nothing.
+        /// </summary>
         async Task EditAsync()
         {
+            var name = await Shell.Current.DisplayPromptAsync("Rename calendar", "Name:", initialValue: Calendar.Name);
+            if (!string.IsNullOrWhiteSpace(name))
+            {
+                Calendar.Name = name;
+                await DataStore.UpdateAsync(Calendar);
+                OnPropertyChanged(nameof(Calendar));
+            }
         }
 
         async Task DeleteAsync()
         {
+            await DataStore.DeleteAsync(Calendar.ExternalID);
+            await Shell.Current.GoToAsync("..");
         }
     }
 }

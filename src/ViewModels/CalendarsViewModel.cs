@@ -44,8 +44,17 @@ namespace CalendarToolbox.ViewModels
             }
         }
 
+        /// <summary>
+        /// Saves a calendar under the name asked for, then reloads the list; a blank name saves nothing.
+        /// </summary>
         async Task AddItemAsync()
         {
+            var name = await Shell.Current.DisplayPromptAsync("New calendar", "Name:");
+            if (!string.IsNullOrWhiteSpace(name))
+            {
+                await DataStore.AddAsync(new Calendar { Name = name });
+                IsBusy = true;
+            }
         }
 
         Task OnItemTapped(Calendar calendar)

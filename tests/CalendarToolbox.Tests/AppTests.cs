@@ -98,6 +98,46 @@ namespace CalendarToolbox.Tests
             Assert.IsType<LightTheme>(Application.Current.Resources.MergedDictionaries.Single());
         }
 
+        [Fact]
+        public void AddSavesCalendarUnderTypedName()
+        {
+            StartAndShow("y\ny\nWork\n");
+            Program.Do("Add");
+            Assert.Contains("3. Work", Program.Show());
+        }
+
+        [Fact]
+        public void AddWithBlankNameSavesNothing()
+        {
+            StartAndShow("y\ny\n \n");
+            Program.Do("Add");
+            Assert.Equal(2, CrossCalendars.Current.GetCalendarsAsync().Result.Count);
+        }
+
+        [Fact]
+        public void EditRenamesCalendar()
+        {
+            StartAndShow();
+            Program.Do("1");
+            Program.Show();
+
+            Assert.Contains("[Personal]", Type("Home\n", () => Program.Do("Edit")));
+            Assert.StartsWith("== Home", Program.Show());
+            Program.Do("back");
+            Assert.Contains("1. Home", Program.Show());
+        }
+
+        [Fact]
+        public void DeleteRemovesCalendarAndGoesBack()
+        {
+            StartAndShow();
+            Program.Do("1");
+            Program.Show();
+            Program.Do("Delete");
+
+            Assert.StartsWith("== Calendars [Add]\n1. Holidays", Program.Show());
+        }
+
         [Theory]
         [InlineData("n\n", 1, false)]
         [InlineData("y\nn\n", 2, false)]
