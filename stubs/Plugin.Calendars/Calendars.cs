@@ -70,8 +70,12 @@ namespace Plugin.Calendars
         public Task<bool> DeleteCalendarAsync(Calendar calendar)
         {
             var stored = FindEditable(calendar);
-            calendars.Remove(stored!);
-            Save();
+            if (stored != null)
+            {
+                calendars.Remove(stored);
+                Save();
+            }
+
             return Task.FromResult(stored != null);
         }
 
