@@ -46,17 +46,17 @@ namespace CalendarToolbox.BL
         }
 
         /// <summary>
-        /// Returns quietly without saving when permissions are missing, so callers cannot tell a
-        /// skipped save apart.
+        /// Returns false without saving when permissions are missing.
         /// </summary>
-        public static async Task AddOrUpdateCalendarAsync(Calendar calendar)
+        public static async Task<bool> AddOrUpdateCalendarAsync(Calendar calendar)
         {
 			if (!await RequestPermissionsAsync())
 			{
-				return;
+				return false;
 			}
 
 			await CrossCalendars.Current.AddOrUpdateCalendarAsync(calendar);
+			return true;
         }
 
 		/// <summary>

@@ -17,14 +17,20 @@ namespace CalendarToolbox.Services
 		/// </summary>
 		public async Task<bool> AddAsync(Calendar customCalendar)
 		{
-			await CalendarService.AddOrUpdateCalendarAsync(customCalendar);
+			if (!await CalendarService.AddOrUpdateCalendarAsync(customCalendar))
+			{
+				return false;
+			}
             items.Add(customCalendar);
 			return true;
 		}
 
 		public async Task<bool> UpdateAsync(Calendar calendar)
 		{
-			await CalendarService.AddOrUpdateCalendarAsync(calendar);
+			if (!await CalendarService.AddOrUpdateCalendarAsync(calendar))
+			{
+				return false;
+			}
 			// Single throws if the calendar is not cached or the ID appears twice; the device
 			// write has already happened by then.
 			var oldCalendar = items.Where(c => c.ExternalID == calendar.ExternalID).Single();
@@ -36,12 +42,13 @@ namespace CalendarToolbox.Services
 
 		public async Task<bool> DeleteAsync(string id)
         {
-            // The cache entry is removed before the device delete, so a failed or refused delete
-            // still drops it locally.
             var calendar = items.Where(c => c.ExternalID == id).Single();
-            items.Remove(calendar);
-            await CalendarService.DeleteCalendarAsync(calendar);
-			return true;
+            var deleted = await CalendarService.DeleteCalendarAsync(calendar);
+            if (deleted)
+            {
+                items.Remove(calendar);
+            }
+			return deleted;
         }
 
         public async Task<Calendar> GetAsync(string id, bool forceRefresh = false)

@@ -162,6 +162,10 @@ namespace CalendarToolbox.Tests
             Assert.Null(await store.GetAsync("3"));
             Assert.Equal(2, (await store.GetAllAsync()).Count());
             Assert.Equal(3, (await store.GetAllAsync(true)).Count());
+            Assert.False(await store.DeleteAsync("2"));
+            Permissions.Answers[typeof(Permissions.CalendarRead)] = PermissionStatus.Denied;
+            Assert.False(await store.AddAsync(new Calendar()));
+            Assert.Equal(3, (await store.GetAllAsync()).Count());
         }
 
         [Fact]
